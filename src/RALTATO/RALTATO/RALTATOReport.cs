@@ -111,12 +111,12 @@ namespace WPFExcelReport
                 //单元格式调整
                 int rows = excelTable.Rows.Count;
                 //数字格式转换
-                exAgent.BatchConvert2Number(3, 11, rows + 1, 13);
-                exAgent.BatchConvert2Number(3, 15, rows + 1, 15);
-                exAgent.BatchConvert2Number(3, 21, rows + 1, 21);
-                exAgent.BatchConvert2Number(3, 23, rows + 1, 23);
-                exAgent.BatchConvert2Number(3, 29, rows + 1, 29);
-                exAgent.BatchConvert2Number(3, 32, rows + 1, 32);
+                exAgent.BatchConvert2Number(3, 11, rows + 2, 13);
+                exAgent.BatchConvert2Number(3, 15, rows + 2, 15);
+                exAgent.BatchConvert2Number(3, 21, rows + 2, 21);
+                exAgent.BatchConvert2Number(3, 23, rows + 2, 23);
+                exAgent.BatchConvert2Number(3, 29, rows + 2, 29);
+                exAgent.BatchConvert2Number(3, 32, rows + 2, 32);
 
                 exAgent.SetCellValue(1, 1, "剩余天数", false);
 
