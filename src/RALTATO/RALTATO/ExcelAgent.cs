@@ -34,7 +34,7 @@ namespace WPFExcelReport
             worksheet.Name = newSheetName;
         }
 
-        public void DataTableToExcel(DataTable table, int row, int col)
+        public void DataTableToExcel(System.Data.DataTable table, int row, int col)
         {
             for (int i = 0; i < table.Rows.Count; i++)
             {

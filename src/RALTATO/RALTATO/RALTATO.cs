@@ -40,7 +40,7 @@ namespace WPFExcelReport
         public DataRow dwVKPOS;
 
         private DataRow dwUI;
-        private DataTable tableUI;
+        private System.Data.DataTable tableUI;
 
         private string fromdate = "";
         private string enddate = "";
